@@ -1,5 +1,4 @@
 using Musikplayer.Models;
-using Musikplayer.Views;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;
@@ -18,8 +17,8 @@ namespace Musikplayer
             // MainPage looks them up.
             InitializeComponent();
             
-            // GetService returns null when SharedViewModel is not registered, and that null is
-            // passed on to MainPage.
+            // MauiProgram registers SharedViewModel once, so the page and the notification's receiver
+            // share it.
             _sharedViewModel = serviceProvider.GetService<SharedViewModel>();
 
             // Set before MainPage is created, so Player already has the provider if the page uses

@@ -1,5 +1,4 @@
 using Musikplayer.Models;
-using Musikplayer.Models.DialogModels;
 using Musikplayer.Services;
 using CommunityToolkit.Maui.Views;
 namespace Musikplayer;
