@@ -78,12 +78,12 @@ public class MainActivity : MauiAppCompatActivity
         bool areNotificationsEnabled = notificationManager.AreNotificationsEnabled();
 
         // Pages are told only when both audio access and notifications are on; otherwise the check
-        // repeats, which may reopen the settings screen.
+        // repeats, which may reopen the settings screen, unless audio access is denied for good.
         if (areNotificationsEnabled && result == Permission.Granted)
         {
             MessagingCenter.Send<object>(this,"PERMISSIONS_ACCEPTED");
         }
-        else
+        else if (result == Permission.Granted || ActivityCompat.ShouldShowRequestPermissionRationale(this, Manifest.Permission.ReadMediaAudio))
         {
             CheckNotificationPermission();
         }

@@ -63,8 +63,13 @@ public partial class MainPage : ContentPage
         MessagingCenter.Subscribe<object>(this,"PERMISSIONS_ACCEPTED",  sender =>
         {
             // Permission approval rebuilds the whole page so the constructor scans the device
-            // again; this page's own subscriptions and its back-button handler are not removed
-            // here.
+            // again; this page lets go of its messages and events first.
+            MessagingCenter.Unsubscribe<object>(this, "ACTION_PAUSE_MUSIK");
+            MessagingCenter.Unsubscribe<object>(this, "ACTION_PlAY_MUSIC");
+            MessagingCenter.Unsubscribe<object>(this, "ACTION_STOP_MUSIC");
+            MessagingCenter.Unsubscribe<object>(this, "PERMISSIONS_ACCEPTED");
+            MainActivity.OnBackButtonPressed -= GoUpOneDirectory;
+            _sharedViewModel.PauseButtonHidden -= OnPauseButtonHidden;
             var mainPage = new MainPage(_sharedViewModel, _serviceProvider);
 
             Application.Current.MainPage = mainPage;
@@ -166,6 +171,7 @@ public partial class MainPage : ContentPage
         }
 
         pauseButton.IsVisible = true;
+        playButton.IsVisible = false;
         
         Player._firstStart = true;
         // No start path is given, and true requests a shuffled order.

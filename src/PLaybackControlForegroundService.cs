@@ -63,10 +63,13 @@ public class PLaybackControlForegroundService : Service, IMyForegroundServiceSta
     public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
     {
         // Creating a channel that already exists with this id does nothing, so running this on
-        // every start command is harmless.
-        NotificationChannel notifChannel = new NotificationChannel(ActionStrings.CHANNEL_ID_PLAYER_ADMINISTRATION, "Player_Administration", NotificationImportance.High);
-        NotificationManager manager = (NotificationManager)GetSystemService(NotificationService);
-        manager.CreateNotificationChannel(notifChannel);
+        // every start command is harmless. Channels exist from API 26 on only.
+        if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
+        {
+            NotificationChannel notifChannel = new NotificationChannel(ActionStrings.CHANNEL_ID_PLAYER_ADMINISTRATION, "Player_Administration", NotificationImportance.High);
+            NotificationManager manager = (NotificationManager)GetSystemService(NotificationService);
+            manager.CreateNotificationChannel(notifChannel);
+        }
 
         PendingIntent pendingIntentStop = SetPendingIntent(ActionStrings.ACTION_STOP_MUSIC);
         PendingIntent pendingIntentPlay = SetPendingIntent(ActionStrings.ACTION_PlAY_MUSIC);

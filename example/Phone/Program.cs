@@ -15,7 +15,7 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     var words = line.Trim().Split(' ', 2);
-    var name = words.Length > 1 ? words[1] : null;
+    var name = words.Length > 1 ? words[1] : "";
     Action action = words[0] switch
     {
         "allow" => () => Phone.Answer(true),

@@ -7,7 +7,7 @@ namespace Musikplayer.Resources
     public static class Paths
 
     {
-        public static string FileImagePath = "Ressources/Images/file.png";
-        public static string FolderImagePath = "Ressources/Images/folder.png";
+        public static string FileImagePath = "Resources/Images/file.png";
+        public static string FolderImagePath = "Resources/Images/folder.png";
     }
 }

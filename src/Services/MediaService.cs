@@ -57,10 +57,10 @@ internal class MediaService
     {
         // Takes the segment between the last two slashes: "Music/Rock/" gives lastIndex 10,
         // nextIndex 5, result "Rock"; with a single slash nextIndex is -1 and the whole prefix is
-        // returned.
+        // returned, so "/" (a file at the top of the storage) gives "".
         var lastIndex = song.RelativePath.LastIndexOf('/');
-        var nextIndex = song.RelativePath.LastIndexOf('/', lastIndex - 1);
-        var lastSlash = song.RelativePath.Substring(nextIndex + 1, ((lastIndex - nextIndex) - 1));
+        var nextIndex = lastIndex > 0 ? song.RelativePath.LastIndexOf('/', lastIndex - 1) : -1;
+        var lastSlash = song.RelativePath.Substring(nextIndex + 1, Math.Max((lastIndex - nextIndex) - 1, 0));
 
         return lastSlash;
     }

@@ -124,7 +124,8 @@ namespace Android.Content
                 command.Parameters.AddWithValue("$name", Path.GetFileName(file));
                 command.Parameters.AddWithValue("$data", file);
                 command.Parameters.AddWithValue("$size", new FileInfo(file).Length);
-                command.Parameters.AddWithValue("$relativePath", Path.GetRelativePath(Phone.Storage, Path.GetDirectoryName(file)) + "/");
+                // As Android has it: "Music/Rock/" for a file in Music/Rock, "/" for one at the top of the storage.
+                command.Parameters.AddWithValue("$relativePath", Path.GetDirectoryName(Path.GetRelativePath(Phone.Storage, file)) + "/");
                 command.ExecuteNonQuery();
             }
 

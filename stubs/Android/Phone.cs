@@ -23,6 +23,7 @@ namespace Android
         public static string Storage { get; private set; }
         public static bool NotificationsOn { get; private set; }
         public static HashSet<string> Granted { get; private set; }
+        public static Dictionary<string, int> Denials { get; private set; }
         public static NotificationManager NotificationManager { get; private set; }
         public static AudioManager AudioManager { get; private set; }
         public static Service Service { get; internal set; }
@@ -38,6 +39,7 @@ namespace Android
             Storage = storage;
             NotificationsOn = notificationsOn;
             Granted = [];
+            Denials = new();
             NotificationManager = new();
             AudioManager = new();
             Service = null;
@@ -72,8 +74,17 @@ namespace Android
 
         internal static void Show(string text) => _shown.Add(text);
 
+        /// <summary>
+        /// Opens the dialog, unless the user has denied each permission twice: then, as from Android 11, they
+        /// are denied for good and the answer comes at once.
+        /// </summary>
         internal static void OpenDialog(Activity activity, string[] permissions, int requestCode)
         {
+            if (permissions.All(permission => Denials.GetValueOrDefault(permission) >= 2))
+            {
+                activity.OnRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Permission.Denied).ToArray());
+                return;
+            }
             _dialog = (activity, permissions, requestCode);
             Show("dialog: " + string.Join(" ", permissions));
         }
@@ -89,9 +100,16 @@ namespace Android
                 return;
             }
             _dialog = null;
-            if (allow)
+            foreach (var permission in dialog.Permissions)
             {
-                Granted.UnionWith(dialog.Permissions);
+                if (allow)
+                {
+                    Granted.Add(permission);
+                }
+                else
+                {
+                    Denials[permission] = Denials.GetValueOrDefault(permission) + 1;
+                }
             }
             dialog.Activity.OnRequestPermissionsResult(dialog.RequestCode, dialog.Permissions, dialog.Permissions.Select(_ => allow ? Permission.Granted : Permission.Denied).ToArray());
         }

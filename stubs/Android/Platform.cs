@@ -82,6 +82,11 @@ namespace AndroidX.Core.App
         /// Opens the permission dialog and returns; the user's answer comes later.
         /// </summary>
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) => Phone.OpenDialog(activity, permissions, requestCode);
+
+        /// <summary>
+        /// True after the user has denied the permission once, and false again once it is denied for good.
+        /// </summary>
+        public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) => Phone.Denials.GetValueOrDefault(permission) == 1;
     }
 
     public static class NotificationCompat

@@ -58,6 +58,9 @@ public class JobTests : IDisposable
         Assert.Contains("toast: Berechtigung zum Lesen von Mediendateien ist erforderlich", screen);
         Assert.Contains("dialog: android.permission.READ_MEDIA_AUDIO", screen);
         Assert.Contains($"rows: {NewLine}", screen);
+        screen = After(() => Phone.Answer(false));
+        Assert.Contains("toast: Berechtigung", screen);
+        Assert.DoesNotContain("dialog:", screen);
 
         Assert.Contains("screen: android.settings.APP_NOTIFICATION_SETTINGS", Start(allow: false, notifications: false));
         screen = After(() => Phone.Answer(true));
@@ -68,8 +71,10 @@ public class JobTests : IDisposable
     [Fact]
     public void Job2_FolderListHasOneRowPerFolderNameHoldingMp3Files()
     {
+        Write("A.mp3");
         Assert.Contains($"rows: {NewLine}", Start(allow: false));
-        Assert.Contains($"rows: Jazz | Rock{NewLine}", After(() => Phone.Answer(true)));
+        Assert.Contains($"rows:  | Jazz | Rock{NewLine}", After(() => Phone.Answer(true)));
+        Assert.Contains($"rows: A.mp3{NewLine}", After(() => Phone.Tap("")));
     }
 
     [Fact]
