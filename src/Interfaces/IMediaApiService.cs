@@ -9,6 +9,6 @@ namespace Musikplayer.Interfaces
     /// </summary>
     internal interface IMediaApiService
     {
-        System.Collections.Generic.List<MediaApiServiceHelper> GetMediaFilesAsync();
+        System.Collections.Generic.List<MediaApiServiceHelper> GetMediaFiles();
     }
 }

@@ -18,7 +18,7 @@ internal class MediaService
         // Resolved from the container on each call rather than injected.
         var mediaApiService = _serviceProvider.GetService(typeof(IMediaApiService)) as IMediaApiService;
 
-        foreach (var song in mediaApiService.GetMediaFilesAsync())
+        foreach (var song in mediaApiService.GetMediaFiles())
         {
             folderList = AddOrCreateFolderToDictionary(folderList, GetFolderName(song), song);
         }

@@ -15,10 +15,7 @@ namespace Musikplayer.Platforms.Android
             _context = context;
         }
 
-        /// <summary>
-        /// Runs synchronously despite its name; it returns a List, not a Task.
-        /// </summary>
-        public List<MediaApiServiceHelper> GetMediaFilesAsync()
+        public List<MediaApiServiceHelper> GetMediaFiles()
         {
             string[] projection =
             {
@@ -35,7 +32,7 @@ namespace Musikplayer.Platforms.Android
             // matches too.
             string[] selectionArgs = new[] { "%" + ".mp3" };
 
-            var recDictionary = new List<MediaApiServiceHelper>();
+            var mediaFiles = new List<MediaApiServiceHelper>();
             try
             {
                 // Sort order null leaves the order to the provider.
@@ -68,7 +65,7 @@ namespace Musikplayer.Platforms.Android
                         string relativePath = cursor.GetString(indexRelativePath);
                         string titleResourceUri = cursor.GetString(indexTitleResourceUri);
 
-                        recDictionary.Add(new MediaApiServiceHelper
+                        mediaFiles.Add(new MediaApiServiceHelper
                         {
                             Id = id,
                             DisplayName = displayName,
@@ -85,7 +82,7 @@ namespace Musikplayer.Platforms.Android
             {
             }
 
-            return recDictionary;
+            return mediaFiles;
         }
     }
 }
