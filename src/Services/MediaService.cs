@@ -60,9 +60,7 @@ internal class MediaService
         // returned, so "/" (a file at the top of the storage) gives "".
         var lastIndex = song.RelativePath.LastIndexOf('/');
         var nextIndex = lastIndex > 0 ? song.RelativePath.LastIndexOf('/', lastIndex - 1) : -1;
-        var lastSlash = song.RelativePath.Substring(nextIndex + 1, Math.Max((lastIndex - nextIndex) - 1, 0));
-
-        return lastSlash;
+        return song.RelativePath.Substring(nextIndex + 1, Math.Max((lastIndex - nextIndex) - 1, 0));
     }
 
     private SongModel GetSongModel(MediaApiServiceHelper song)
