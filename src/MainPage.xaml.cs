@@ -70,9 +70,7 @@ public partial class MainPage : ContentPage
             MessagingCenter.Unsubscribe<object>(this, "PERMISSIONS_ACCEPTED");
             MainActivity.OnBackButtonPressed -= GoUpOneDirectory;
             _sharedViewModel.PauseButtonHidden -= OnPauseButtonHidden;
-            var mainPage = new MainPage(_sharedViewModel, _serviceProvider);
-
-            Application.Current.MainPage = mainPage;
+            Application.Current.MainPage = new MainPage(_sharedViewModel, _serviceProvider);
         });
         MainActivity.OnBackButtonPressed += GoUpOneDirectory;
     }
@@ -122,9 +120,9 @@ public partial class MainPage : ContentPage
             return;
         }
         
-        var parm = (grid.GestureRecognizers.FirstOrDefault() as TapGestureRecognizer).CommandParameter as SongModel;
+        var song = (grid.GestureRecognizers.FirstOrDefault() as TapGestureRecognizer).CommandParameter as SongModel;
         
-        var pathToMusik = parm.Path;
+        var pathToMusik = song.Path;
         pauseButton.IsVisible = true;
         playButton.IsVisible = false;
         
