@@ -29,7 +29,7 @@ namespace Musikplayer;
 * --StartService()
 *      ->Startet den ForegroundService mit den StartCommandFlags.START_STICKY und StartCommand.START_STICKY
 *      
-* --SetPendingIntent(string intentString)
+* --CreatePendingIntent(string intentString)
 *       ->Funktion dient dazu Codezeilen zu sparen.
 *       ->wichtig ist zu erwähnen, dass flags: PendingIntentFlags.Immutable benötig wird um dann Intents zu setzen
 *       
@@ -71,11 +71,11 @@ public class PLaybackControlForegroundService : Service, IMyForegroundServiceSta
             manager.CreateNotificationChannel(notifChannel);
         }
 
-        PendingIntent pendingIntentStop = SetPendingIntent(ActionStrings.ACTION_STOP_MUSIC);
-        PendingIntent pendingIntentPlay = SetPendingIntent(ActionStrings.ACTION_PlAY_MUSIC);
-        PendingIntent pendingIntentForward = SetPendingIntent(ActionStrings.ACTION_FORWARD_TITEL);
-        PendingIntent pendingIntentBackward = SetPendingIntent(ActionStrings.ACTION_BACKWARD_TITEL);
-        PendingIntent pendingIntentPause = SetPendingIntent(ActionStrings.ACTION_PAUSE_MUSIK);
+        PendingIntent pendingIntentStop = CreatePendingIntent(ActionStrings.ACTION_STOP_MUSIC);
+        PendingIntent pendingIntentPlay = CreatePendingIntent(ActionStrings.ACTION_PlAY_MUSIC);
+        PendingIntent pendingIntentForward = CreatePendingIntent(ActionStrings.ACTION_FORWARD_TITEL);
+        PendingIntent pendingIntentBackward = CreatePendingIntent(ActionStrings.ACTION_BACKWARD_TITEL);
+        PendingIntent pendingIntentPause = CreatePendingIntent(ActionStrings.ACTION_PAUSE_MUSIK);
 
 
         // The notification uses a custom layout; each button id below must exist in
@@ -118,7 +118,7 @@ public class PLaybackControlForegroundService : Service, IMyForegroundServiceSta
         }
     }
 
-    public Android.App.PendingIntent SetPendingIntent(string intentString)
+    public Android.App.PendingIntent CreatePendingIntent(string intentString)
     {
         Intent intent = new Intent(this, typeof(PlaybackControlReceiver));
         intent.SetAction(intentString);
