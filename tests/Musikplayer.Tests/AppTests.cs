@@ -4,10 +4,10 @@ using Xunit;
 namespace Musikplayer.Tests;
 
 /// <summary>
-/// One test a job of JOBS.md, each driving the phone as a user would. The app keeps static state, so the
+/// Each test drives the phone as a user would. The app keeps static state, so the
 /// tests stay in this one class and run one at a time.
 /// </summary>
-public class JobTests : IDisposable
+public class AppTests : IDisposable
 {
     private static readonly string NewLine = Environment.NewLine;
     private readonly string _storage = Directory.CreateTempSubdirectory("musikplayer").FullName;
@@ -46,7 +46,7 @@ public class JobTests : IDisposable
     public void Dispose() => Directory.Delete(_storage, true);
 
     [Fact]
-    public void Job1_StartAsksForAudioAndOpensNotificationSettingsWhenOff()
+    public void StartAsksForAudioAndOpensNotificationSettingsWhenOff()
     {
         var screen = Start(allow: false);
         Assert.Contains("dialog: android.permission.READ_MEDIA_AUDIO", screen);
@@ -69,7 +69,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job2_FolderListHasOneRowPerFolderNameHoldingMp3Files()
+    public void FolderListHasOneRowPerFolderNameHoldingMp3Files()
     {
         Write("A.mp3");
         Assert.Contains($"rows: {NewLine}", Start(allow: false));
@@ -78,7 +78,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job3_TappingAFolderListsItsSongsAndBackReturns()
+    public void TappingAFolderListsItsSongsAndBackReturns()
     {
         Start();
         Assert.Contains("rows: a.mp3 | b.mp3 | d.mp3", After(() => Phone.Tap("Rock")));
@@ -88,7 +88,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job4_TappingASongPlaysItWithNotificationAndFocus()
+    public void TappingASongPlaysItWithNotificationAndFocus()
     {
         Start();
         Phone.Tap("Rock");
@@ -100,7 +100,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job5_ShufflePlaysEachSongOfTheOpenedFolderOnce()
+    public void ShufflePlaysEachSongOfTheOpenedFolderOnce()
     {
         Start();
         Assert.Contains("buttons: repeatno shuffle backward forward reversefolder", After(() => Phone.Press("shuffle")));
@@ -117,7 +117,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job6_PauseAndPlaySwapTheButtons()
+    public void PauseAndPlaySwapTheButtons()
     {
         Start();
         Phone.Tap("Rock");
@@ -131,7 +131,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job7_ForwardAndBackwardWrapAroundThePlaylist()
+    public void ForwardAndBackwardWrapAroundThePlaylist()
     {
         Start();
         Phone.Tap("Rock");
@@ -142,7 +142,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job8_TrackEndPlaysTheNextOrWithRepeatTheSameSong()
+    public void TrackEndPlaysTheNextOrWithRepeatTheSameSong()
     {
         Start();
         Assert.Contains("buttons: repeatno shuffle", After(() => Phone.Press("repeatno")));
@@ -155,7 +155,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job9_NotificationButtonsControlPlaybackAndStopEndsTheService()
+    public void NotificationButtonsControlPlaybackAndStopEndsTheService()
     {
         Start();
         Phone.Tap("Rock");
@@ -178,7 +178,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job10_LosingTheAudioFocusPausesAndItsReturnResumes()
+    public void LosingTheAudioFocusPausesAndItsReturnResumes()
     {
         Start();
         Phone.Tap("Rock");
@@ -192,7 +192,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job11_ResumeReadsTheFolderListAgain()
+    public void ResumeReadsTheFolderListAgain()
     {
         Start();
         Write("Pop/e.mp3");
